@@ -53,7 +53,7 @@ namespace EvbeLia {
                     // an empty choice is different from no choice. Repeated patches lines add to
                     // the same list.
                     PatchesSet=true;
-                    foreach(string t in v.Split(new char[]{','}))
+                    foreach(string t in v.Split(','))
                         if(t.Trim().Length>0)Patches.Add(t.Trim().ToLowerInvariant());
                 }
             }
@@ -76,7 +76,7 @@ namespace EvbeLia {
             // made while loading.
             if(PatchesSet){
                 b.AppendLine("; включённые патчи (меняются во вкладке «Патчи»)");
-                b.AppendLine("patches="+string.Join(",",Patches.ToArray()));
+                b.AppendLine("patches="+string.Join(",",Patches));
             }
             // UTF-8 is written without a byte-order mark, and any write exception is caught and
             // discarded, so Save never throws from here.
